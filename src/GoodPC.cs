@@ -2,21 +2,6 @@ using System;
 using UnityEngine;
 using UnityEngine.Events;
 
-public enum GoodType
-{
-    Clock,
-    SpeedUp,
-    SpeedUpEnd,
-    JumpUp,
-    JumpUpEnd,
-    Power,
-    PowerEnd,
-    Shield,
-    Full,
-    Live,
-};
-
-
 /// <summary>
 /// Gain + Good = GoodPC
 /// </summary>

@@ -9,6 +9,17 @@ public class TestC : MonoBehaviour
     AsyncOperation async;
     public string scence = string.Empty;
 
+    void Start()
+    {
+        bar();
+        async = SceneManager.LoadSceneAsync(scence);
+    }
+
+    void Update()
+    {
+        onprogress();
+    }
+
     /// <summary>
     /// Resets the progress bar and its label to zero.
     /// </summary>
@@ -19,5 +30,7 @@ public class TestC : MonoBehaviour
     }
     void onprogress()
     {
+        Slider.value = async.progress;
+        Text.text = (int)(async.progress * 100) + "%";
     }
 }
