@@ -52,9 +52,8 @@ public class GhostC : MonoBehaviour
 
     private void Update()
     {
-        // Translate works in local space, so this relies on the sprite rotation set in
-        // WalkPingpong.
-        transform.Translate(direction * speed * Time.deltaTime);
+        // Moves in world space; the rotation set in WalkPingpong only turns the sprite.
+        transform.Translate(direction * speed * Time.deltaTime, Space.World);
 
     }
 

@@ -26,7 +26,9 @@ public class Lv1ViewC : MonoBehaviour
     {
         buyBtn.onClick.AddListener(() =>
         {
-            UtilityFunc.CreatePrefab("Prefabs/BuyOC", ui_root);
+            BuyOC buyOC = UtilityFunc.CreatePrefab("Prefabs/BuyOC", ui_root).GetComponent<BuyOC>();
+            buyOC.Type = BuyOC.OpenType.OnStore;
+            buyOC.OnCreatedInit();
         });
         UpdateCoinNum();
 
@@ -137,6 +139,10 @@ public class Lv1ViewC : MonoBehaviour
     {
         GameObject pb = Resources.Load<GameObject>("Prefabs/BuyOC");
         GameObject buy1 = GameObject.Instantiate(pb, ui_root);
+        // OnStore: its own Cancel only closes it, and the hook below goes back to this level's
+        // die panel.
+        buy1.GetComponent<BuyOC>().Type = BuyOC.OpenType.OnStore;
+        buy1.GetComponent<BuyOC>().OnCreatedInit();
         // Cancel here goes back to the die panel; the buy panel opened from buyBtn gets no such
         // hook.
         buy1.transform.Find("Cancelbtn").GetComponent<Button>().onClick.AddListener(() =>

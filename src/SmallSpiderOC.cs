@@ -70,7 +70,7 @@ public class SmallSpiderOC : Role, IHealthAct
             StopCoroutine("WalkPingpong");
             // Chase speed is 1, faster than both the patrol and the return.
             velocity = transform.position.x > collision.transform.position.x ? Vector2.left : Vector2.right;
-            // Rotation flips local space, so velocity stays world-meaningful through Translate.
+            // The rotation only turns the sprite; Update moves in world space.
             transform.eulerAngles = velocity == Vector2.left ? Vector3.zero : Vector3.up * 180;
             animator.SetFloat("Hor", velocity == Vector2.left ? -1 : 1);
         }
@@ -103,7 +103,7 @@ public class SmallSpiderOC : Role, IHealthAct
 
     private void Update()
     {
-        transform.Translate(velocity * Time.deltaTime);
+        transform.Translate(velocity * Time.deltaTime, Space.World);
     }
 
     private IEnumerator GoBackJudge()

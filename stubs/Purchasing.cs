@@ -1,6 +1,6 @@
 // Stand-in for Unity's in-app billing service (UnityEngine.Purchasing): no store is reached.
 // Initialize reports the store ready with the products the builder added; every purchase is
-// answered unpaid on the next frame. Only a test, through the internal PayNextPurchase, can
+// answered unpaid half a second later. Only a test, through the internal PayNextPurchase, can
 // make one purchase pay.
 using System.Collections.Generic;
 
@@ -125,7 +125,7 @@ namespace UnityEngine.Purchasing
                 {
                     paidPurchases--;
                 }
-                Engine.nextFrame.Add(() =>
+                Engine.later.Add((() =>
                 {
                     if (paid)
                     {
@@ -135,7 +135,7 @@ namespace UnityEngine.Purchasing
                     {
                         listener.OnPurchaseFailed(product, product == null ? PurchaseFailureReason.ProductUnavailable : PurchaseFailureReason.PaymentDeclined);
                     }
-                });
+                }, Engine.realtime + 0.5));
             }
         }
     }

@@ -33,7 +33,7 @@ namespace UnityEngine
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static readonly List<(MonoBehaviour owner, string method, double time)> invokes = new List<(MonoBehaviour, string, double)>();
         internal static readonly List<(Object target, double time)> destroys = new List<(Object, double)>();
-        internal static readonly List<Action> nextFrame = new List<Action>();
+        internal static readonly List<(Action action, double realtime)> later = new List<(Action, double)>();
         internal static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>();
         internal static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         internal static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
@@ -84,7 +84,7 @@ namespace UnityEngine
             Unload();
             scenes.Clear();
             prefabs.Clear();
-            nextFrame.Clear();
+            later.Clear();
             sceneName = pendingScene = null;
             pendingAsync = null;
             time = realtime = fixedTime = 0;
@@ -187,10 +187,10 @@ namespace UnityEngine
                     Call(invoke.owner, invoke.method, null);
                 }
             }
-            foreach (Action action in nextFrame.ToArray())
+            foreach (var entry in later.Where(l => l.realtime <= realtime + 1e-6).ToArray())
             {
-                nextFrame.Remove(action);
-                action();
+                later.Remove(entry);
+                entry.action();
             }
             foreach (var entry in destroys.Where(d => d.time <= time + 1e-6).ToArray())
             {
