@@ -51,6 +51,7 @@ public static partial class Scenes
         lv.bgmImgs = new[] { Art("background1") };
         lv.audioManager = audio;
 
+        Collider<BoxCollider2D>(Go("Ground", null, 0, -27, "Land"), true);
         Transform grid = Go("Grid").transform;
         foreach (string name in new[] { "InteractionGround1", "InteractionGround2", "InteractPlank1" })
         {

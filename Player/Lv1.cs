@@ -30,6 +30,7 @@ public static partial class Scenes
         Pointer("JumpBtn", operat, rain.OnJumpBtnDown, null);
         Pointer("AttackBtn", operat, rain.OnAttackBtnDown, null);
 
+        Collider<BoxCollider2D>(Go("Ground", null, 0, -3.3f, "Land"), true);
         Lv1ViewC view = Add<Lv1ViewC>("Lv1ViewC");
         view.ui_root = ui.transform.GetChild(1);
         view.buyBtn = Add<Button>("BuyBtn", operat.parent);

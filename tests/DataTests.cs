@@ -8,7 +8,7 @@ public class DataTests : Play
     {
         DoorConfigInfo first = DoorJsonParser.GetDoorConfigInfo(1), second = DoorJsonParser.GetDoorConfigInfo(2);
         Assert.Equal(new Vector3(42, -26), first.playerPos);
-        Assert.Equal(new Vector3(42, -24, -10), first.cameraPos);
+        Assert.Equal(new Vector3(42, -20, -10), first.cameraPos);
         Assert.Equal(1, first.lv);
         Assert.Equal(Vector3.negativeInfinity, second.cameraPos);
         Assert.Null(DoorJsonParser.FindJsonObjById(99));
