@@ -105,7 +105,9 @@ public class FightTests : Play
         Assert.Equal("trigger", Get<Animator>(Spider).parameters["beAttack"]);
         Assert.Contains("sound: spiderHit", log.ToString());
         Get<IHealth>(Spider).TakeAttack(1);
+        Get<IHealth>(Spider).TakeAttack(1);
         Assert.True(Get<Animator>(Spider).parameters.ContainsKey("Die"));
+        Assert.Single(log.ToString().Split('\n'), l => l == "sound: spiderDie");
         Do("wait 2.02");
         Assert.Null(Find(Spider));
         Do("enter KeyGood(Clone) Player");

@@ -67,3 +67,20 @@ public class MenuTests : Play
         Assert.Equal("TestLv3", Engine.SceneName);
     }
 }
+
+public class HostTests : Play
+{
+    [Fact]
+    public void MistypedCommandsPathsAndKeysGetAMessage()
+    {
+        Start("Start_new");
+        Do("jump", "click Canvas/Nowhere", "key Q", "wait soon", "enter Canvas", "click Intro");
+        Assert.Contains(Host.Help, log.ToString());
+        Assert.Contains("no object at Canvas/Nowhere", log.ToString());
+        Assert.Contains("unknown key Q", log.ToString());
+        Assert.Contains("wait needs seconds", log.ToString());
+        Assert.Contains("enter needs 2 argument(s)", log.ToString());
+        Assert.Contains("no active button at Intro", log.ToString());
+        Assert.Equal("Start_new", Engine.SceneName);
+    }
+}
