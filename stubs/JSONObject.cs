@@ -9,7 +9,7 @@ public class JSONObject
     /// An array's items, or an object's values in the order of keys.
     /// </summary>
     public List<JSONObject> list = new List<JSONObject>();
-    public List<string> keys = new List<string>();
+    private readonly List<string> keys = new List<string>();
     public string str;
     public float n;
 

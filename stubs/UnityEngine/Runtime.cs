@@ -178,7 +178,9 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         public float speed = 1;
+        [NonSerialized]
         internal readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
+        [NonSerialized]
         internal string state;
 
         public void SetTrigger(string name) => parameters[name] = "trigger";
