@@ -100,13 +100,19 @@ public class Host
                     output.WriteLine(args[0] + " is not active");
                     return true;
                 }
-                foreach (IPointerDownHandler handler in command == "down" ? target.GetComponents<IPointerDownHandler>() : new IPointerDownHandler[0])
+                if (command == "down")
                 {
-                    handler.OnPointerDown(new PointerEventData());
+                    foreach (IPointerDownHandler handler in target.GetComponents<IPointerDownHandler>())
+                    {
+                        handler.OnPointerDown(new PointerEventData());
+                    }
                 }
-                foreach (IPointerUpHandler handler in command == "up" ? target.GetComponents<IPointerUpHandler>() : new IPointerUpHandler[0])
+                else
                 {
-                    handler.OnPointerUp(new PointerEventData());
+                    foreach (IPointerUpHandler handler in target.GetComponents<IPointerUpHandler>())
+                    {
+                        handler.OnPointerUp(new PointerEventData());
+                    }
                 }
                 break;
             case "key":

@@ -8,8 +8,6 @@ public class FightTests : Play
 {
     private const string Spider = "LvGos/SmallSpider(Clone)", Change = "Canvas/Change/";
 
-    private static float HP(string path = "Player") => Get<IHealth>(path).HealthData.HP;
-
     private void Die(float x = 0)
     {
         MoveTo("Player", x, -26);

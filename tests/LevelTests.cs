@@ -7,8 +7,6 @@ public class LevelTests : Play
 {
     private const string Ops = "Canvas/Unchanged/OperatPanel/";
 
-    private static float HP(string path = "Player") => Get<IHealth>(path).HealthData.HP;
-
     [Fact]
     public void LevelOneIsSetUp()
     {

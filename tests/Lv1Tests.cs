@@ -6,8 +6,6 @@ public class Lv1Tests : Play
 {
     private const string Ops = "Canvas/Unchanged/OperatPanel/", Change = "Canvas/Change/";
 
-    private static float HP(string path = "Player") => Get<IHealth>(path).HealthData.HP;
-
     private void Die()
     {
         Do("hit Spider Player", "hit Spider Player", "hit Spider Player", "event Player OnEndDie", "wait 2");

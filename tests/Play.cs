@@ -42,6 +42,7 @@ public abstract class Play : IDisposable
     protected static T Get<T>(string path) => Find(path).GetComponent<T>();
     protected static string TextOf(string path) => Get<Text>(path).text;
     protected static Vector3 At(string path) => Find(path).transform.position;
+    protected static float HP(string path = "Player") => Get<IHealth>(path).HealthData.HP;
 
     protected static void MoveTo(string path, float x, float y) => Find(path).transform.position = new Vector3(x, y);
 

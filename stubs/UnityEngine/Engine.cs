@@ -37,6 +37,7 @@ namespace UnityEngine
         internal static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>();
         internal static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         internal static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
+        private static readonly Dictionary<(Type, string, bool), MethodInfo> methods = new Dictionary<(Type, string, bool), MethodInfo>();
         internal static bool buildingPrefabs, loading, cloning;
         internal static string sceneName, pendingScene;
         internal static AsyncOperation pendingAsync;
@@ -205,7 +206,6 @@ namespace UnityEngine
                 {
                     pendingScene = pendingAsync.scene;
                     pendingAsync.progress = 1;
-                    pendingAsync.isDone = true;
                     pendingAsync = null;
                 }
                 else
@@ -260,23 +260,39 @@ namespace UnityEngine
         /// </summary>
         internal static object Call(Component target, string methodName, object argument)
         {
-            for (Type type = target.GetType(); type != typeof(MonoBehaviour) && type != null; type = type.BaseType)
+            var key = (target.GetType(), methodName, argument != null);
+            if (!methods.TryGetValue(key, out MethodInfo method))
+            {
+                methods[key] = method = FindMethod(key.Item1, methodName, argument != null);
+            }
+            if (method == null)
+            {
+                return null;
+            }
+            try
+            {
+                return method.Invoke(target, method.GetParameters().Length == 0 ? null : new[] { argument });
+            }
+            catch (TargetInvocationException e)
+            {
+                Out.WriteLine("Exception: " + e.InnerException);
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// The most derived method of that name, taking no argument or, when one is given, one.
+        /// </summary>
+        private static MethodInfo FindMethod(Type type, string methodName, bool withArgument)
+        {
+            for (; type != typeof(MonoBehaviour) && type != null; type = type.BaseType)
             {
                 foreach (MethodInfo method in type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     int count = method.GetParameters().Length;
-                    if (method.Name != methodName || count > 1 || (count == 1 && argument == null))
+                    if (method.Name == methodName && (count == 0 || (count == 1 && withArgument)))
                     {
-                        continue;
-                    }
-                    try
-                    {
-                        return method.Invoke(target, count == 0 ? null : new[] { argument });
-                    }
-                    catch (TargetInvocationException e)
-                    {
-                        Out.WriteLine("Exception: " + e.InnerException);
-                        return null;
+                        return method;
                     }
                 }
             }

@@ -260,6 +260,5 @@ namespace UnityEngine
         internal string scene;
 
         public float progress { get; internal set; }
-        public bool isDone { get; internal set; }
     }
 }
