@@ -40,6 +40,7 @@ public class BossSpiderC : Role, IHealthAct
             transform.eulerAngles = (collision.transform.position.x < transform.position.x) ? Vector3.zero : Vector3.up * 180;
             
             AudioManager.PlaySoundEffect(cloudSound, 1, transform.position);
+            StopCoroutine("Act");
             StartCoroutine("Act");
         }
     }

@@ -13,7 +13,7 @@ public class CameraC : MonoBehaviour
         var screenLeft = GameObject.FindWithTag("UI_root").transform.Find("Unchanged/OperatPanel/ScreenLeftPoint");
         var screenR = screenLeft.root.Find("Unchanged/OperatPanel/ScreenRightPoint");
 
-        screenWidthInWorld = Camera.main.ScreenToWorldPoint(screenR.localPosition).x - Camera.main.ScreenToWorldPoint(screenLeft.localPosition).x;
+        screenWidthInWorld = Camera.main.ScreenToWorldPoint(screenR.position).x - Camera.main.ScreenToWorldPoint(screenLeft.position).x;
         Debug.Log("screenWidthInWorld  -- " + screenWidthInWorld);
 
         playerPos = GameObject.FindGameObjectWithTag("Player").transform;

@@ -12,7 +12,7 @@ public abstract class OperaButtonBase : MonoBehaviour, IPointerDownHandler, IPoi
     public UnityEvent onPress;
     public UnityEvent onRelease;
 
-    public bool IsDown { get; private set; }
+    public bool IsDown { get { return isDown; } }
 
     [SerializeField]
     protected bool isDown;

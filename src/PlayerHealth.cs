@@ -21,6 +21,8 @@ public class PlayerHealth : RoleHealth
     public void StartInvincible(float time)
     {
         invincible = true;
+        // A new shield restarts the timer, so an earlier timer cannot end it early.
+        StopAllCoroutines();
         StartCoroutine(InvincibleTimer(time));
     }
 

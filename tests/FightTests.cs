@@ -92,6 +92,10 @@ public class FightTests : Play
         Assert.Equal(2, Engine.Roots.Count(r => r.name == "Cobweb(Clone)"));
         Do("hit BigBossSpider Player");
         Assert.Equal(2, HP());
+        Do("wait 1.5", "exit BigBossSpider Player", "enter BigBossSpider Player");
+        animator.parameters.Clear();
+        Do("wait 2.9");
+        Assert.Empty(animator.parameters);
     }
 
     [Fact]

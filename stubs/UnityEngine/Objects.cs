@@ -223,6 +223,11 @@ namespace UnityEngine
             Engine.coroutines.RemoveAll(c => c.owner == this && c.name == methodName);
         }
 
+        public void StopAllCoroutines()
+        {
+            Engine.coroutines.RemoveAll(c => c.owner == this);
+        }
+
         public void Invoke(string methodName, float time)
         {
             Engine.invokes.Add((this, methodName, Time.time + time));
