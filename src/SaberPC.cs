@@ -97,7 +97,8 @@ public class SaberPC : MonoBehaviour, IHealthAct
         {
             // Widening the trigger keeps the player inside it for the rest of the fight.
             my.size = new Vector2(1000, 87);
-            // Started by name; a second entry starts another loop alongside the first.
+            // Started by name, so a second entry restarts the one loop instead of adding another.
+            StopCoroutine("Behavior");
             StartCoroutine("Behavior");
         }
     }

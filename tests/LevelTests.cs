@@ -215,6 +215,10 @@ public class LevelTests : Play
         Assert.Empty(animator.parameters);
         Do("wait 0.2");
         Assert.Single(animator.parameters);
+        Do("wait 5", "exit SaberPC Player", "enter SaberPC Player");
+        animator.parameters.Clear();
+        Do("wait 9.9");
+        Assert.Empty(animator.parameters);
         Do("event SaberPC Move");
         Assert.Equal(new Vector3(100, -87), At("SaberPC"));
         Do("key J", "enter Bullet(Clone) SaberPC");
