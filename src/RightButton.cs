@@ -58,6 +58,6 @@ public class RightButton : OperaButtonBase
         if (Input.GetKeyDown(KeyCode.D))
             OnPress();
         else if (Input.GetKeyUp(KeyCode.D))
-            OnRelease(); ;
+            OnRelease();
     }
 }

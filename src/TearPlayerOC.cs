@@ -23,20 +23,15 @@ public class TearPlayerOC : Role, IOperateTargetRole, IHealthAct
     #region Sprite
     [Header("Sprites")]
     public Sprite leftSprite;
-    [Header("Sprites")]
     public Sprite rightSprite;
-    [Header("Sprites")]
     public Sprite attackLeftSprite;
-    [Header("Sprites")]
     public Sprite attackRightSprite;
     #endregion
 
     #region sound
     [Header("Sounds")]
     public AudioClip jumpSound;
-    [Header("Sounds")]
     public AudioClip beAttackSound;
-    [Header("Sounds")]
     public AudioClip attackSound;
     #endregion
 
