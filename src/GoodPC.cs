@@ -36,8 +36,7 @@ public class GoodPC : MonoBehaviour
 
     private void Update()
     {
-        // Spins at a fixed 60 degrees per second; AngularSpeed is not read here.
-        transform.Rotate(Vector3.up * 60 * Time.deltaTime);
+        transform.Rotate(Vector3.up * AngularSpeed * Time.deltaTime);
     }
 
     private void OnTriggerEnter2D(Collider2D collision)
