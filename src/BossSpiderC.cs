@@ -22,7 +22,7 @@ public class BossSpiderC : Role, IHealthAct
     float attackInterval = 2;
 
     delegate void act();
-    act[] dd;
+    act[] acts;
 
     protected BossSpiderC() : base(RoleType.Monster) { }
 
@@ -30,7 +30,7 @@ public class BossSpiderC : Role, IHealthAct
     {
         animator = GetComponent<Animator>();
         rig = GetComponent<Rigidbody2D>();
-        dd = new act[]{ Jump, Attack, Walk };
+        acts = new act[]{ Jump, Attack, Walk };
     }
 
     private void OnTriggerEnter2D(Collider2D collision)
@@ -47,8 +47,8 @@ public class BossSpiderC : Role, IHealthAct
 
     IEnumerator Act(){
         while(true){
-            int random = Random.Range(0, dd.Length);
-            dd[random]();
+            int random = Random.Range(0, acts.Length);
+            acts[random]();
             yield return new WaitForSeconds(3);
         }
     }

@@ -5,18 +5,18 @@ public static class JsonTalk
     /// <summary>
     /// The parsed talk file is cached after the first lookup.
     /// </summary>
-    private static JSONObject T;
+    private static JSONObject talks;
     public const string jsontalk = "Talk";
 
     public static JSONObject JsonParse(int id)
     {
-        if (T == null)
+        if (talks == null)
         {
             TextAsset asset = Resources.Load<TextAsset>(jsontalk);
             string jsonStr = asset.text;
-            T = new JSONObject(jsonStr);
+            talks = new JSONObject(jsonStr);
         }
-        foreach (JSONObject item in T.list)
+        foreach (JSONObject item in talks.list)
         {
             // The Id is truncated to int before comparing. Returns null when no entry matches.
             if ((int)item["Id"].n == id)

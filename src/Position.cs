@@ -15,9 +15,9 @@ public class Position : MonoBehaviour
     {
        // The int Random.Range excludes the max, so this gives 1 to 7. A and B swap on 5, 6 or 7, a
        // chance of 3 in 7.
-       int  pp1 = Random.Range(1, 8);
+       int  abRoll = Random.Range(1, 8);
        Vector3 temp2 = new Vector3();
-        if (pp1 >= 5)
+        if (abRoll >= 5)
         {
             temp2 = A.position;
             A.position = B.position;
@@ -25,8 +25,8 @@ public class Position : MonoBehaviour
         }
 
         // Gives 1 to 3, so exactly one of the pairs D-E, D-F or E-F always swaps.
-        int pp2 = Random.Range(1, 4);
-        switch (pp2)
+        int pairRoll = Random.Range(1, 4);
+        switch (pairRoll)
         {
             case 1:
                 Vector3 temp3 = D.position;

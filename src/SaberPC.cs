@@ -22,8 +22,8 @@ public class SaberPC : MonoBehaviour, IHealthAct
     Vector3 E = new Vector3(100, -87, 0);
     Vector3 F = new Vector3(86, -87, 0);
 
-    private delegate void Who();
-    private Who[] whos;
+    private delegate void AttackAct();
+    private AttackAct[] attacks;
 
     /// <summary>
     /// Only x is compared; the position with the smallest gap wins, and on a tie the earlier one.
@@ -37,19 +37,19 @@ public class SaberPC : MonoBehaviour, IHealthAct
             Mathf.Abs(E.x-Play.position.x),
             Mathf.Abs(F.x-Play.position.x)};
 
-        float i = distances[0];
-        int j = 0;
+        float minDistance = distances[0];
+        int nearest = 0;
         for (int p = 1; p < distances.Length; p++)
         {
-            if (distances[p] < i)
+            if (distances[p] < minDistance)
             {
-                i = distances[p];
-                j = p;
+                minDistance = distances[p];
+                nearest = p;
             }
         }
 
 
-        switch (j)
+        switch (nearest)
         {
             case 0:
                 My.position = A;
@@ -76,7 +76,7 @@ public class SaberPC : MonoBehaviour, IHealthAct
         AttackAll.SetTrigger("attack1");
     }
 
-    private void Attak2()
+    private void Attack2()
     {
         AttackAll.SetTrigger("attack2");
     }
@@ -87,8 +87,8 @@ public class SaberPC : MonoBehaviour, IHealthAct
 
     private void Awake()
     {
-        // Attack and Attack3 appear twice, so they are drawn more often than Attak2.
-        whos = new Who[] { Attack, Attak2, Attack3, Attack, Attack3 };
+        // Attack and Attack3 appear twice, so they are drawn more often than Attack2.
+        attacks = new AttackAct[] { Attack, Attack2, Attack3, Attack, Attack3 };
     }
 
     private void OnTriggerEnter2D(Collider2D collision)
@@ -107,8 +107,8 @@ public class SaberPC : MonoBehaviour, IHealthAct
     {
         while (true)
         {
-            int index = UnityEngine.Random.Range(0, whos.Length);
-            whos[index]();
+            int index = UnityEngine.Random.Range(0, attacks.Length);
+            attacks[index]();
             Debug.Log(index);
             yield return new WaitForSeconds(10f);
         }
