@@ -16,10 +16,9 @@ public class Position : MonoBehaviour
        // The int Random.Range excludes the max, so this gives 1 to 7. A and B swap on 5, 6 or 7, a
        // chance of 3 in 7.
        int  abRoll = Random.Range(1, 8);
-       Vector3 temp2 = new Vector3();
         if (abRoll >= 5)
         {
-            temp2 = A.position;
+            Vector3 temp2 = A.position;
             A.position = B.position;
             B.position = temp2;
         }

@@ -162,9 +162,8 @@ public class RainDropC : MonoBehaviour, IHealthAct
     {
         Color pre = new Color(sprite.color.r, sprite.color.g, sprite.color.b, preAlpha);
         Color target = new Color(sprite.color.r, sprite.color.g, sprite.color.b, targetAlpha);
-        int temp = count;
         Debug.Log("Twinkle Coroutine");
-        while (temp-- > 0)
+        while (count-- > 0)
         {
             sprite.color = target;
             yield return new WaitForSeconds(duration);
